@@ -130,11 +130,12 @@ public class FlockController : MonoBehaviour {
     // Add child to pool
     private void AddChild(int amount)
     {
-        // Each clone is handed this controller; AddChild itself does not parent it or change
-        // ActiveChildren.
+        // Each clone is parented under this controller, so SetFlockWaypoint reaches it, and handed
+        // this controller; AddChild itself does not change ActiveChildren.
         for (int i = amount - 1; i >= 0; i--)
         {
             FlockChild clone = Instantiate(BirdPrefab);
+            clone.transform.SetParent(transform);
             clone.FlockController = this;
         }
     }
