@@ -26,8 +26,7 @@ public class PlayerControl : MonoBehaviour {
     // recoil of a shot that fires: the view kicks up three degrees, and the shot is spent from the saved ammo
     public void Stun()
     {
-        Transform view = Cameras[activeCamera].transform;
-        view.localRotation = view.localRotation * Quaternion.Euler(-3.0f, 0, 0);
+        transform.rotation = transform.rotation * Quaternion.Euler(-3.0f, 0, 0);
         PlayerPrefs.SetInt("TotalAmmo", PlayerPrefs.GetInt("TotalAmmo", 0) - 1);
     }
 

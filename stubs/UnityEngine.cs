@@ -41,9 +41,12 @@ namespace UnityEngine
 		public T AddComponent<T>() where T : Component, new()
 		{
 			var component = new T();
-			if (component is Transform) components.RemoveAt(0);
 			Add(component);
-			if (component is Transform) components.Insert(0, components[^1]);
+			if (component is Transform) // a RectTransform takes the Transform's place
+			{
+				components.RemoveAt(components.Count - 1);
+				components[0] = component;
+			}
 			return component;
 		}
 		internal Component Add(Component component)

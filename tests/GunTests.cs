@@ -11,15 +11,15 @@ public class GunTests : GameTest
 	public void AShotFiresABulletAlongTheMuzzleSpendsAmmoAndKicksTheView()
 	{
 		PlayerPrefs.SetFloat("SFXVolume", 0.4f);
-		Run("aim 0 1000 0", "click Gun.Shoot");
+		Run("aim 0 0 -100", "click Gun.Shoot");
 		var bullet = One<Bullet>();
-		Assert.True(bullet.transform.position == new Vector3(0, 1, 0));
+		Assert.True(bullet.transform.position == new Vector3(0, 0, -1));
 		Assert.Equal(1 << Scenes.BirdsLayer, (int)bullet.interactionLayer);
 		Assert.Contains("Audio: Shoot at (0.00, 0.00, 0.00), volume 0.4", Output);
 		Assert.Equal(99, PlayerPrefs.GetInt("TotalAmmo"));
-		Assert.Equal(357f, One<PlayerControl>().Cameras[0].transform.localEulerAngles.x, 3);
+		Assert.True(One<PlayerControl>().transform.localEulerAngles == new Vector3(357, 180, 0));
 		Run("frames 3");
-		Assert.InRange(bullet.GetComponent<Rigidbody>().velocity.y, 499.9f, 500.1f);
+		Assert.InRange(bullet.GetComponent<Rigidbody>().velocity.z, -500.1f, -499.9f);
 		Run("frames 62"); // it hit nothing: gone after 1 s, and no points
 		Assert.False(bullet);
 		Assert.Equal(0, PlayerPrefs.GetInt("TotalPoints"));
