@@ -212,7 +212,7 @@ namespace UnityEngine
 
 		static void StartAll()
 		{
-			for (var todo = Live<MonoBehaviour>().FindAll(b => !b.started); todo.Count > 0; todo = Live<MonoBehaviour>().FindAll(b => !b.started))
+			for (List<MonoBehaviour> todo; (todo = Live<MonoBehaviour>().FindAll(b => !b.started)).Count > 0;)
 				foreach (var b in todo)
 				{
 					b.started = true;
@@ -360,7 +360,8 @@ namespace UnityEngine
 			}
 			set => this = Euler(value.x, value.y, value.z);
 		}
-		static Vector3 Degrees(float x, float y, float z) => new Vector3((x * 180 / MathF.PI + 360) % 360, (y * 180 / MathF.PI + 360) % 360, (z * 180 / MathF.PI + 360) % 360);
+		static Vector3 Degrees(float x, float y, float z) => new Vector3(Degrees(x), Degrees(y), Degrees(z));
+		static float Degrees(float radians) => (radians * 180 / MathF.PI + 360) % 360;
 	}
 
 	public static class Mathf
