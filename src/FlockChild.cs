@@ -116,13 +116,9 @@ public class FlockChild : MonoBehaviour {
 	}
 	
 	void LimitRotationOfModel(){
-		Quaternion childRotationTarget = Quaternion.identity;
-				
-		Vector3 childRotation = Vector3.zero;
+		Quaternion childRotationTarget = BirdModel.transform.localRotation;
 		
-		childRotationTarget = BirdModel.transform.localRotation;
-		
-		childRotation = childRotationTarget.eulerAngles;
+		Vector3 childRotation = childRotationTarget.eulerAngles;
 		
 		childRotation.x = Mathf.LerpAngle(BirdModel.transform.localEulerAngles.x,-transform.localEulerAngles.x,lerpCounter * FlockController.NewDelta * 0.75f);
 		
@@ -135,15 +131,10 @@ public class FlockChild : MonoBehaviour {
 		
 		Vector3 forv = transform.forward;
 		
-		Quaternion targetRotation = Quaternion.identity;
-		Vector3 targetRotationAngle = Vector3.zero;
+		Quaternion targetRotation = transform.rotation;
+		Vector3 targetRotationAngle = transform.rotation.eulerAngles;
 		
-		Vector3 positionOfTarget = Vector3.zero;
-		
-		positionOfTarget = transform.position;
-		
-		targetRotation = transform.rotation;
-		targetRotationAngle = transform.rotation.eulerAngles;
+		Vector3 positionOfTarget = transform.position;
 		
 		// The left feeler is checked only when the right one is clear, so with both blocked the
 		// bird turns left.
