@@ -29,7 +29,7 @@ public class Bullet : MonoBehaviour {
 			// If the object hit by the ray has a Collider
 			if (hitInfo.collider)
 			{
-				GameObject e = Instantiate(ParticleHit, hitInfo.point, hitInfo.transform.rotation) as GameObject;
+				GameObject e = Instantiate(ParticleHit, hitInfo.point, hitInfo.transform.rotation);
 				e.transform.rotation = Quaternion.FromToRotation(e.transform.up, transform.forward) * e.transform.rotation;
 				Destroy(e, 5.0f);
 

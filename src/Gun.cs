@@ -82,7 +82,7 @@ public class Gun : MonoBehaviour {
                 if (BulletPrefab != null && BulletSpawnPosition != null) // we need this or no shoot
                 {
                     // spawning bullet
-                    GameObject bullet = (GameObject)Instantiate(BulletPrefab, BulletSpawnPosition.position, BulletSpawnPosition.rotation);
+                    GameObject bullet = Instantiate(BulletPrefab, BulletSpawnPosition.position, BulletSpawnPosition.rotation);
 
                     // Stor interaction laeyrMask in bullet
                     bullet.GetComponent<Bullet>().interactionLayer = BulletInteractionLayer;
@@ -123,7 +123,7 @@ public class Gun : MonoBehaviour {
     {
         if (ShellPrefab != null && ShellSpawnPosition != null)
         {
-            GameObject shell = (GameObject)Instantiate(ShellPrefab, ShellSpawnPosition.position, ShellSpawnPosition.rotation);
+            GameObject shell = Instantiate(ShellPrefab, ShellSpawnPosition.position, ShellSpawnPosition.rotation);
 
             // Shell is pushed along its own right axis and removed after one second.
             shell.GetComponent<Rigidbody>().AddRelativeForce(Vector3.right * 100);
