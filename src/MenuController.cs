@@ -48,7 +48,7 @@ public class MenuController : MonoBehaviour {
         // first run data setup
         if (!PlayerPrefs.HasKey("TotalAmmo") || PlayerPrefs.GetInt("TotalAmmo") == 1)
         {
-            PlayerPrefs.SetInt("TotalAmmo", 100);
+            PlayerPrefs.SetInt("TotalAmmo", DefaultTotalAmmo);
             PlayerPrefs.Save();
         }
 
