@@ -9,7 +9,7 @@ public class AdNetworks : MonoBehaviour
 {
     public string androidAppStoreUrl;
     public static AdNetworks instance;
-    public TimerAd other;
+    public TimerAd timerAd;
     public bool isAdv;
 
     void Start()
@@ -51,8 +51,8 @@ public class AdNetworks : MonoBehaviour
     {
         // A new TimerAd is made on each call. Whether the interstitial shows depends only on its
         // showAd result.
-        other = new TimerAd();
-        isAdv = other.showAd();
+        timerAd = new TimerAd();
+        isAdv = timerAd.showAd();
 
         if (isAdv)
         {

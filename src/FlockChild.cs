@@ -129,7 +129,7 @@ public class FlockChild : MonoBehaviour {
 	
 	void Avoidance(){
 		
-		Vector3 forv = transform.forward;
+		Vector3 forward = transform.forward;
 		
 		Quaternion targetRotation = transform.rotation;
 		Vector3 targetRotationAngle = transform.rotation.eulerAngles;
@@ -138,11 +138,11 @@ public class FlockChild : MonoBehaviour {
 		
 		// The left feeler is checked only when the right one is clear, so with both blocked the
 		// bird turns left.
-		if(Physics.Raycast(transform.position, forv + transform.right * avoidValue, avoidDistance, FlockController.AvoidanceLayersMask)){
+		if(Physics.Raycast(transform.position, forward + transform.right * avoidValue, avoidDistance, FlockController.AvoidanceLayersMask)){
 			targetRotationAngle.y -= FlockController.AvoidanceForce * FlockController.NewDelta * damping;
 			targetRotation.eulerAngles = targetRotationAngle;
 			transform.rotation = targetRotation;
-		}else if(Physics.Raycast(transform.position, forv + transform.right * -avoidValue, avoidDistance, FlockController.AvoidanceLayersMask)){
+		}else if(Physics.Raycast(transform.position, forward + transform.right * -avoidValue, avoidDistance, FlockController.AvoidanceLayersMask)){
 			targetRotationAngle.y += FlockController.AvoidanceForce * FlockController.NewDelta * damping;
 			targetRotation.eulerAngles = targetRotationAngle;
 			transform.rotation = targetRotation;		
