@@ -25,6 +25,7 @@ public class FlockChild : MonoBehaviour {
 	float stuckCounter;
 	float damping;
 	bool soar;
+	bool dead;
 	int lerpCounter;
 
 	float targetSpeed;
@@ -218,6 +219,11 @@ public class FlockChild : MonoBehaviour {
 	}
 
 	public void BirdDied(){
+		// A dead bird keeps its collider while it falls, so a later hit must not score it again.
+		if(dead)
+			return;
+		dead = true;
+
 		Animator.SetTrigger("Died");
 
 		if(BirdDiedSound)

@@ -74,6 +74,11 @@ public class GunTests : GameTest
 		Assert.Empty(Engine.Live<Bullet>());
 		Assert.Single(Engine.Live<Transform>(), t => t.name == "ImpactParticles");
 		Assert.True(bird.GetComponent<Rigidbody>().velocity.y < -50);
+		Run("frames 120"); // reloaded; the falling bird is put back in the line of fire and shot again
+		(bird.transform.position, bird.GetComponent<Rigidbody>().velocity) = (at, Vector3.zero);
+		Run($"aim 0 20 {distance}", "click Gun.Shoot", "frames 30");
+		Assert.Equal((points, 1f, 9f), (PlayerPrefs.GetInt("TotalPoints"), One<PlayerControl>().BirdsIndicator.value, One<FlockController>().ActiveChildren));
+		Assert.Empty(Engine.Live<Bullet>());
 		Run("frames 300");
 		Assert.False(bird);
 		Assert.DoesNotContain(Engine.Live<Transform>(), t => t.name == "ImpactParticles");
