@@ -70,6 +70,14 @@ public class MenuController : MonoBehaviour {
         rewardBasedVideo.OnAdRewarded += HandleRewardBasedVideoRewarded; // handle ads reward
     }
 
+    // the ad outlives the menu: detach its handlers when the menu is left
+    void OnDestroy()
+    {
+        RewardBasedVideoAd.Instance.OnAdLoaded -= HandleRewardBasedVideoLoaded;
+        RewardBasedVideoAd.Instance.OnAdFailedToLoad -= HandleRewardBasedVideoFailedToLoad;
+        RewardBasedVideoAd.Instance.OnAdRewarded -= HandleRewardBasedVideoRewarded;
+    }
+
     // update
     void Update()
     {

@@ -246,6 +246,7 @@ namespace UnityEngine
 				return;
 			}
 			var go = (GameObject)o;
+			go.components.OfType<MonoBehaviour>().ToList().ForEach(b => Call(b, "OnDestroy"));
 			go.live = false;
 			objects.Remove(go);
 			go.transform.parent?.children.Remove(go.transform);

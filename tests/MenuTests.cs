@@ -67,9 +67,9 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void TheRewardedVideoGivesFreeAmmoOnce()
+	public void TheRewardedVideoGivesFreeAmmoOnceAfterTheMenuIsLeftAndEnteredAgain()
 	{
-		Run("frames 5", "click MenuController.ShowRewardedVideo", "click MenuController.ShowRewardedVideo");
+		Run("frames 5", "click MenuController.PlayGame", "frames 1", "load Menu", "frames 5", "click MenuController.ShowRewardedVideo", "click MenuController.ShowRewardedVideo");
 		Assert.Equal("150", One<MenuController>().TotalAmmoText.text);
 	}
 
