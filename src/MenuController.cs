@@ -87,9 +87,12 @@ public class MenuController : MonoBehaviour {
     // update UI components
     private void UpdateUI()
     {
-        // Options Menu
-        MusicVolumeSlider.value = PlayerPrefs.GetFloat("MusicVolume", 0.5f);
-        SFXVolumeSlider.value = PlayerPrefs.GetFloat("SFXVolume", 0.5f);
+        // Options Menu: the sliders show the saved volumes, but not while the panel is open to set them
+        if (!OptionsPanel.gameObject.activeSelf)
+        {
+            MusicVolumeSlider.value = PlayerPrefs.GetFloat("MusicVolume", 0.5f);
+            SFXVolumeSlider.value = PlayerPrefs.GetFloat("SFXVolume", 0.5f);
+        }
 
         // Main Menu
         TotalPointsText.text = PlayerPrefs.GetInt("TotalPoints", 0).ToString();

@@ -37,7 +37,7 @@ public class MenuTests : GameTest
 		Run("frames 1", "click MenuController.ShowOptions");
 		var menu = One<MenuController>();
 		Assert.True(menu.OptionsPanel.gameObject.activeSelf && menu.DialogsBackground.gameObject.activeSelf);
-		Run("set MenuController.SFXVolumeSlider.value 0.8", "set MenuController.MusicVolumeSlider.value 0.2", "click MenuController.SaveOptions");
+		Run("set MenuController.SFXVolumeSlider.value 0.8", "set MenuController.MusicVolumeSlider.value 0.2", "frames 2", "click MenuController.SaveOptions");
 		Assert.False(menu.OptionsPanel.gameObject.activeSelf || menu.DialogsBackground.gameObject.activeSelf);
 		Assert.Equal((0.8f, 0.2f), (PlayerPrefs.GetFloat("SFXVolume"), PlayerPrefs.GetFloat("MusicVolume")));
 		Assert.Contains("Audio: ClickSound plays", Output);
