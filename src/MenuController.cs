@@ -53,7 +53,7 @@ public class MenuController : MonoBehaviour {
         }
 
         // music volume
-        BackgroundMusic.volume = PlayerPrefs.GetFloat("MusicVolume");
+        BackgroundMusic.volume = PlayerPrefs.GetFloat("MusicVolume", 0.5f);
         BackgroundMusic.Play();
 
         // setup ad

@@ -4,15 +4,18 @@ using Xunit;
 public class MenuTests : GameTest
 {
 	[Theory]
-	[InlineData(1, 100)]
-	[InlineData(50, 50)]
-	public void StartSetsFirstRunAmmoPlaysMusicAndOffersTheRewardedVideo(int savedAmmo, int ammo)
+	[InlineData(false, 100, 0.5f)]
+	[InlineData(true, 50, 0.3f)]
+	public void StartSetsFirstRunDataPlaysMusicAndOffersTheRewardedVideo(bool saved, int ammo, float volume)
 	{
-		PlayerPrefs.SetInt("TotalAmmo", savedAmmo);
-		PlayerPrefs.SetFloat("MusicVolume", 0.3f);
+		if (saved)
+		{
+			PlayerPrefs.SetInt("TotalAmmo", 50);
+			PlayerPrefs.SetFloat("MusicVolume", 0.3f);
+		}
 		Run("frames 5");
 		Assert.Equal(ammo, PlayerPrefs.GetInt("TotalAmmo"));
-		Assert.Contains("Audio: BackgroundMusic plays at volume 0.3", Output);
+		Assert.Contains($"Audio: BackgroundMusic plays at volume {volume}\n", Output);
 		Assert.True(One<MenuController>().FreeAmmoButton.activeSelf);
 	}
 
