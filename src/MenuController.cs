@@ -46,7 +46,7 @@ public class MenuController : MonoBehaviour {
     void Start()
     {
         // first run data setup
-        if (!PlayerPrefs.HasKey("TotalAmmo") || PlayerPrefs.GetInt("TotalAmmo") == 1)
+        if (!PlayerPrefs.HasKey("TotalAmmo"))
         {
             PlayerPrefs.SetInt("TotalAmmo", DefaultTotalAmmo);
             PlayerPrefs.Save();
